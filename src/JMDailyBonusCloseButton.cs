@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Closes the daily bonus window.
+/// </summary>
+public class JMDailyBonusCloseButton : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    void OnClick()
+    {
+        MusicManager.GetInstance().PlayButtonClickSound();
+
+        MessageWindow.GetInstance().CloseDailyBonusWindow();
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Only plays the click sound.
+/// </summary>
+public class JMPurchaseBuyButton : MonoBehaviour
+{
+
+    public JMPurchaseWindow purchaseWindow;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    void OnClick()
+    {
+        MusicManager.GetInstance().PlayButtonClickSound();
+
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Opens the coin purchase flow.
+/// </summary>
+public class JMPurchaseCoinsButton : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    void OnClick()
+    {
+        MusicManager.GetInstance().PlayButtonClickSound();
+
+        MessageWindow.GetInstance().PurchaseCoins();
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Closes the coin purchase window.
+/// </summary>
+public class JMPurchaseCoinsCloseButton : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    void OnClick()
+    {
+        MusicManager.GetInstance().PlayButtonClickSound();
+
+        MessageWindow.GetInstance().PurchaseCoinsClose();
+    }
+}

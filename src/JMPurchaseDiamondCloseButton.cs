@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Closes the diamond purchase window.
+/// </summary>
+public class JMPurchaseDiamondCloseButton : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    void OnClick()
+    {
+        MusicManager.GetInstance().PlayButtonClickSound();
+
+        MessageWindow.GetInstance().PurchaseDiamondsClose();
+    }
+}
