@@ -6,7 +6,7 @@ using UnityEngine;
 public class JMPurchaseBuyButton : MonoBehaviour
 {
 
-    public JMPurchaseWindow purchaseWindow;
+    public JMPurchaseDiamondWindow purchaseWindow;
 
     // Use this for initialization
     void Start()

@@ -6,7 +6,7 @@ using UnityEngine;
 public class JMPurchaseCoinsItemScript : MonoBehaviour
 {
 
-    private JMPurchaseWindow purchaseWindow;
+    private JMPurchaseDiamondWindow purchaseWindow;
     private UISprite _sprite;
 
     private int itemIndex = 1;
@@ -19,8 +19,8 @@ public class JMPurchaseCoinsItemScript : MonoBehaviour
         // non-numeric name makes this throw.
         itemIndex = int.Parse(tempItemIndexStr.Substring(12));
 
-        // Expects the JMPurchaseWindow exactly two levels up.
-        purchaseWindow = (this.transform.parent.parent).GetComponent(typeof(JMPurchaseWindow)) as JMPurchaseWindow;
+        // Expects the JMPurchaseDiamondWindow exactly two levels up.
+        purchaseWindow = (this.transform.parent.parent).GetComponent(typeof(JMPurchaseDiamondWindow)) as JMPurchaseDiamondWindow;
 
         _sprite = this.GetComponent(typeof(UISprite)) as UISprite;
     }

@@ -384,9 +384,8 @@ public class LevelDataAutoGen {
 				if (_data[i, j] == 0 && Random.Range(0, BUG_RATIO) == 1) {
 					_data[i, j] = 27;
 						
-					// Random.Range(1, 6) == 1 is a 1-in-5 chance, not 1-in-6, since the int upper
-					// bound is excluded.
-					if ((_dataChain != null) && Random.Range(1, BUG_CHAIN_RATIO) == 1) {
+					// Random.Range(0, 6) == 1 is a 1-in-6 chance, like the other *_RATIO rolls.
+					if ((_dataChain != null) && Random.Range(0, BUG_CHAIN_RATIO) == 1) {
 						_dataChain[i, j] = Random.Range(3, 7);
 					}
 				}

@@ -2017,6 +2017,13 @@ public class MessageWindow : MonoBehaviour {
 
 	public void ConfirmFriendAppRequest () {
 
+		if (friendAppRequestType == FRIEND_APP_REQUEST_TYPE_LIFE) {
+			LifeManager.GetInstance().AddLife();
+		} else if (friendAppRequestType == FRIEND_APP_REQUEST_TYPE_LIFE_CONFIRM) {
+			Facebook.Unity.FB.AppRequest("Here is a life for you!", new string[] { friendId }, null);
+		}
+
+		CloseFriendAppRequest();
 	}
 	
 	public void CloseFriendAppRequest() {
