@@ -311,10 +311,12 @@ public class LevelDataAutoGen {
 			int tmp = Random.Range(0, row * colum);
 			int x = tmp / colum;
 			int y = tmp % colum;
-			// This probe has no wrap-around, so it relies on a free cell turning up after tmp
-			// before the end of the board.
+			// Like the other probes, it wraps to the first cell, so it never leaves the board.
 			while (this._data[x, y] == 1) {
 				tmp += 1;
+				if (tmp >= row * colum) {
+					tmp = 0;
+				}
 				x = tmp / colum;
 				y = tmp % colum;
 			}
