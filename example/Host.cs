@@ -27,7 +27,7 @@ public class Host
             var behaviours = new List<MonoBehaviour>();
             foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
             {
-                Collect(root.transform, behaviours);
+                behaviours.AddRange(root.transform.GetComponentsInChildren<MonoBehaviour>());
             }
             foreach (MonoBehaviour b in behaviours)
             {
@@ -43,19 +43,6 @@ public class Host
                     Call(b, "Update");
                 }
             }
-        }
-    }
-
-    private static void Collect(Transform t, List<MonoBehaviour> behaviours)
-    {
-        if (!t.gameObject.activeSelf)
-        {
-            return;
-        }
-        behaviours.AddRange(t.gameObject.GetComponents<MonoBehaviour>());
-        for (int i = 0; i < t.childCount; i++)
-        {
-            Collect(t.GetChild(i), behaviours);
         }
     }
 
@@ -89,31 +76,10 @@ public class Host
     {
         foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
         {
-            GameObject found = Find(root.transform, name);
+            Transform found = root.transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == name);
             if (found != null)
             {
-                return found;
-            }
-        }
-        return null;
-    }
-
-    private static GameObject Find(Transform t, string name)
-    {
-        if (!t.gameObject.activeSelf)
-        {
-            return null;
-        }
-        if (t.name == name)
-        {
-            return t.gameObject;
-        }
-        for (int i = 0; i < t.childCount; i++)
-        {
-            GameObject found = Find(t.GetChild(i), name);
-            if (found != null)
-            {
-                return found;
+                return found.gameObject;
             }
         }
         return null;

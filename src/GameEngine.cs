@@ -79,10 +79,7 @@ public class GameEngine
                 _coveredCubes[x, y] = true;
             }
         }
-        for (int i = 0; i + 1 < pairs.Length; i += 2)
-        {
-            _coveredCubes[pairs[i], pairs[i + 1]] = false;
-        }
+        SetCovered(pairs, false);
     }
 
     /// <summary>
@@ -90,9 +87,14 @@ public class GameEngine
     /// </summary>
     public void CoverCubesEx(int[] pairs)
     {
+        SetCovered(pairs, true);
+    }
+
+    private void SetCovered(int[] pairs, bool covered)
+    {
         for (int i = 0; i + 1 < pairs.Length; i += 2)
         {
-            _coveredCubes[pairs[i], pairs[i + 1]] = true;
+            _coveredCubes[pairs[i], pairs[i + 1]] = covered;
         }
     }
 

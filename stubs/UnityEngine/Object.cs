@@ -84,9 +84,8 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go != null)
             {
-                go.transform.parent = null;
-                SceneManagement.SceneManager.roots.Remove(go);
                 MarkDestroyed(go);
+                go.transform.parent = null;
                 return;
             }
             Component c = obj as Component;
