@@ -1495,13 +1495,12 @@ public class MessageWindow : MonoBehaviour {
 			return;
 		} 
 		
-		// These image-only tutorials never call SetStageTrained, so they show again on every entry
-		// to the stage unless the flag is set elsewhere.
 		if (UserManager.GetInstance().Stage == 10 && !IsStageTrained (10)) {
 			
 			ShowImageTrainingBannerEx("消除方块可以收集上面的泡泡！", true, 0, 0, TRAING_IMAGE_BUBBLE);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (10);
 
 			return;
 		}
@@ -1525,6 +1524,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("在\"彩球\"旁边消除方块可以收集这颗\"彩球\"！", true, 0, 0, TRAING_IMAGE_BALL);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (20);
 			
 			return;
 		}
@@ -1534,6 +1534,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("这些\"猪头储蓄罐\"只能用\"导弹\"，\"炸弹\"或者\"炸药桶\"才能收集到！", true, 0, 0, TRAING_IMAGE_PIGGY);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (30);
 			
 			return;
 		}
@@ -1543,6 +1544,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("这一局你需要收集至少两个\"超级立方体\"才能过关！", true, 0, 0, TRAING_IMAGE_SUPER_BLOCK);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (36);
 			
 			return;
 		}
@@ -1567,6 +1569,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("这一局你需要收集至少一个\"炸药桶\"才能过关！", true, 0, 0, TRAING_IMAGE_BOMB5);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (49);
 			
 			return;
 		}
@@ -1576,6 +1579,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("尽快将这些\"薄冰\"消除，否则它们会蔓延的非常快！", true, 0, 0, TRAING_IMAGE_SPREAD_ICE);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (62);
 			
 			return;
 		}
@@ -1599,6 +1603,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("在\"糖果盒子\"旁边消除三次，就可以收集糖果。", true, 0, 0, TRAING_IMAGE_CANDY_BOX);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (80);
 			
 			return;
 		}
@@ -1608,6 +1613,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("在\"帽子\"旁边消除就可以收集到帽子。", true, 0, 0, TRAING_IMAGE_HAT);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (90);
 			
 			return;
 		}
@@ -1617,6 +1623,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("在\"花朵\"旁边消除三次，就可以把它收起来了。", true, 0, 0, TRAING_IMAGE_FLOWER);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (97);
 			
 			return;
 		}
@@ -1640,6 +1647,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("在\"彩球大炮\"旁边消除可以让它射出\"彩球\"来收集。", true, 0, 0, TRAING_IMAGE_BALL_POT);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (135);
 			
 			return;
 		}
@@ -1649,6 +1657,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("在\"蛋\"旁边消除可以使它长成\"鸟\"来收集。", true, 0, 0, TRAING_IMAGE_EGGY);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (150);
 			
 			return;
 		}
@@ -1658,6 +1667,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("这些\"铁块\"只能用\"导弹\"，\"炸弹\"或者\"炸药桶\"才能清除!", true, 0, 0, TRAING_IMAGE_FOAM_FIX);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (165);
 			
 			return;
 		}
@@ -1667,6 +1677,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("\"糖罐子\"可以通过消除同色方块打开，或者是\"导弹\"和\"炸弹\"", true, 0, 0, TRAING_IMAGE_CANDY_POT);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (201);
 			
 			return;
 		}
@@ -1676,6 +1687,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("\"洗衣机\"旁边消除三次可以产生泡泡。", true, 0, 0, TRAING_IMAGE_WASHER);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (225);
 			
 			return;
 		}
@@ -1685,6 +1697,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("\"产蛋器\"旁边消除三次可以产生三个鸟蛋。", true, 0, 0, TRAING_IMAGE_EGGY_POT);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (276);
 			
 			return;
 		}
@@ -1694,6 +1707,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("\"保龄球\"旁边消除可以敲落保龄球，保龄球都落下来的时候就能清除它了。", true, 0, 0, TRAING_IMAGE_BOWLING);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (301);
 			
 			return;
 		}
@@ -1703,6 +1717,7 @@ public class MessageWindow : MonoBehaviour {
 			ShowImageTrainingBannerEx("\"风车\"旁边消除可以将风车的扇叶染同颜色，所有的扇叶都染上颜色就可以收集它了！", true, 0, 0, TRAING_IMAGE_WINDMILL);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
+			SetStageTrained (309);
 			
 			return;
 		}

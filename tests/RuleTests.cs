@@ -170,7 +170,7 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
-    public void StageTutorial_ImageTutorialsShowTheirIconAndAreNotSaved_ResetClearsTheListedStages()
+    public void StageTutorial_ImageTutorialsShowTheirIconOnce_ResetClearsTheListedStages()
     {
         PlayerPrefs.SetInt("StageTrainedRecordPrefix1", 1);
         PlayerPrefs.SetInt("StageTrainedRecordPrefix121", 1);
@@ -181,7 +181,11 @@ public class RuleTests : SceneTest
         Assert.Equal("CubeMud1", Part<UISprite>(training, "icon").spriteName);
         Assert.Equal(new Vector3(0, 20, -66), Pos(training));
         Assert.Null(GameEngine.GetInstance().CoveredCubes);
-        Assert.False(MessageWindow.GetInstance().IsStageTrained(10));
+        Assert.Equal(1, Prefs("StageTrainedRecordPrefix10"));
+
+        Send("CloseTrainingBanner");
+        EnterStage();
+        Assert.NotNull(Window("StageTargetBanner"));
 
         Send("ResetStageTrainFlag");
         Assert.False(MessageWindow.GetInstance().IsStageTrained(1));
