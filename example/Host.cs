@@ -202,7 +202,7 @@ public class Host
         UILabel label = t.gameObject.GetComponent<UILabel>();
         if (label != null)
         {
-            sb.Append(" text \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+            sb.Append(" text \"").Append((label.text ?? "").Replace("\n", "\\n")).Append('"');
         }
         UISprite sprite = t.gameObject.GetComponent<UISprite>();
         if (sprite != null && sprite.spriteName != null)
