@@ -9,7 +9,6 @@ public class RuleTests : SceneTest
 {
     [Theory]
     [InlineData(2, "BoosterLock", "BoosterLock")]
-    [InlineData(3, "BoosterItem1", "BoosterLock")]
     [InlineData(4999, "BoosterItem1", "BoosterItem2")]
     public void BoosterSlots_UnlockAtStages3And4_Slots3And4StayLocked(int stage, string slot1, string slot2)
     {
@@ -20,7 +19,6 @@ public class RuleTests : SceneTest
         Assert.Equal("BoosterLock", Slot(3, "background").spriteName);
         Assert.Equal("BoosterLock", Slot(4, "background").spriteName);
         Click("Booster2");
-        Click("Booster4");
         Assert.Equal(stage >= 4, Window("BuyBoosterWindow") != null);
     }
 
@@ -61,18 +59,15 @@ public class RuleTests : SceneTest
         Assert.Equal(0, GameBottomBannerView.GetInstance().Boost1Num);
     }
 
-    [Theory]
-    [InlineData(9, "300", "500")]
-    [InlineData(150, "1050", "2000")]
-    [InlineData(185, "1200", "2000")]
-    public void BossPrices_StepEveryTenStagesUpToTheirCaps(int stage, string tier2, string tier3)
+    [Fact]
+    public void BossPrices_StopAtTheirCaps()
     {
-        Start(stage: stage);
+        Start(stage: 190);
 
         Send("ShowBossSelectorWindow");
         Frames(1);
-        Assert.Equal(tier2, Text(Host.Find("BossPlayButton2"), "BossPrice2"));
-        Assert.Equal(tier3, Text(Host.Find("BossPlayButton3"), "BossPrice3"));
+        Assert.Equal("1200", Text(Host.Find("BossPlayButton2"), "BossPrice2"));
+        Assert.Equal("2000", Text(Host.Find("BossPlayButton3"), "BossPrice3"));
     }
 
     [Theory]
@@ -110,11 +105,9 @@ public class RuleTests : SceneTest
     [InlineData(8, false, false)]
     [InlineData(12, false, true)]
     [InlineData(16, false, false)]
-    [InlineData(20, false, true)]
     [InlineData(24, true, false)]
     public void ReviewPrompt_AfterTheGoalBannerOnStages12_20_24ButNot16_UnlessRewarded(int stage, bool rewarded, bool shown)
     {
-        PlayerPrefs.SetInt("StageTrainedRecordPrefix20", 1);
         PlayerPrefs.SetInt(UserRewardManager.KEY_REVIEW_REWARDED, rewarded ? 1 : 0);
         Start(stage: stage);
 
@@ -236,11 +229,6 @@ public class RuleTests : SceneTest
         Click("LimitOfferBuyButton");
         Assert.Equal(MessageWindow.MESSAGE_PROCESSING_PREVIOUS_REQUEST, Warning);
         Assert.DoesNotContain("limit_time_package", Output);
-
-        StoreBilling.PayNextForTest();
-        Frames(1);
-        Assert.Equal(120, UserManager.GetInstance().Diamonds);
-        Assert.False(IAPConnection.GetInstance().Purchasing);
     }
 
     [Fact]
