@@ -10,6 +10,9 @@ public class GameEngine
 
     private static GameEngine _instance;
 
+    private bool _paused;
+    private bool _splashTimeStarted;
+    private bool _viewStarted;
     private bool[,] _coveredCubes;
 
     public static GameEngine GetInstance()
@@ -21,11 +24,20 @@ public class GameEngine
         return _instance;
     }
 
-    public bool Paused { get; private set; }
+    public bool Paused
+    {
+        get { return _paused; }
+    }
 
-    public bool SplashTimeStarted { get; private set; }
+    public bool SplashTimeStarted
+    {
+        get { return _splashTimeStarted; }
+    }
 
-    public bool ViewStarted { get; private set; }
+    public bool ViewStarted
+    {
+        get { return _viewStarted; }
+    }
 
     /// <summary>
     /// [row, column] of the board: true where a cell is covered. Null when none is.
@@ -47,22 +59,22 @@ public class GameEngine
 
     public void GamePause()
     {
-        Paused = true;
+        _paused = true;
     }
 
     public void GameResume()
     {
-        Paused = false;
+        _paused = false;
     }
 
     public void NotifySplashTimeStart()
     {
-        SplashTimeStarted = true;
+        _splashTimeStarted = true;
     }
 
     public void StartupViewWindowMove()
     {
-        ViewStarted = true;
+        _viewStarted = true;
     }
 
     /// <summary>

@@ -6,6 +6,9 @@ public class GameHint
 {
     private static GameHint _instance;
 
+    private int[] _cells;
+    private bool _swap;
+
     public static GameHint GetInstance()
     {
         if (_instance == null)
@@ -15,13 +18,19 @@ public class GameHint
         return _instance;
     }
 
-    public int[] Cells { get; private set; }
+    public int[] Cells
+    {
+        get { return _cells; }
+    }
 
-    public bool Swap { get; private set; }
+    public bool Swap
+    {
+        get { return _swap; }
+    }
 
     public void Show(int[] pairs, bool swap)
     {
-        Cells = pairs;
-        Swap = swap;
+        _cells = pairs;
+        _swap = swap;
     }
 }

@@ -311,7 +311,7 @@ public class LevelDataAutoGen {
 			int tmp = Random.Range(0, row * colum);
 			int x = tmp / colum;
 			int y = tmp % colum;
-			// Like the other probes, it wraps to the first cell, so it never leaves the board.
+			// It wraps to the first cell as the target probes do, so it never leaves the board.
 			while (this._data[x, y] == 1) {
 				tmp += 1;
 				if (tmp >= row * colum) {

@@ -38,10 +38,7 @@ public class LifeManager
 
     public void UseLife()
     {
-        if (Lives > 0)
-        {
-            SetLives(Lives - 1);
-        }
+        SetLives(Lives - 1);
     }
 
     /// <summary>

@@ -74,12 +74,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
         public Texture2D mainTexture;
 
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
     }
 }
