@@ -212,7 +212,7 @@ public class LevelDataAutoGen {
 		GenerateRandomTarget(stage, out target1, out target2, out target3, out target4);
 
 		bool longStageFlag = false;
-		longStageFlag = (Random.Range(1, ARROW_STAGE_RATIO + 1) == 1);	
+		longStageFlag = (Random.Range(1, LONG_STAGE_RATIO + 1) == 1);	
 		// Goal 64 turns long stages off; none of the ids in stageAndTarget equals 64, so this only
 		// applies when a caller passes it in.
 		if (target1 == 64 || target2 == 64 || target3 == 64 || target4 == 64) {
@@ -227,7 +227,7 @@ public class LevelDataAutoGen {
 
 	public void GetStageDataAutoGen(int stage, int target1, int target2, int target3, int target4) {
 		bool longStageFlag = false;
-		longStageFlag = (Random.Range(1, ARROW_STAGE_RATIO + 1) == 1);	
+		longStageFlag = (Random.Range(1, LONG_STAGE_RATIO + 1) == 1);	
 		if (target1 == 64 || target2 == 64 || target3 == 64 || target4 == 64) {
 			longStageFlag = false;
 		}
@@ -725,13 +725,13 @@ public class LevelDataAutoGen {
 						headX = curX;
 						headY = curY;
 						if (outX > curX) {
-							_dataArrow[headX, headY] = 2; // direction down
+							_dataArrow[headX, headY] = 3; // direction down
 						}else if (outX < curX) {
 							_dataArrow[headX, headY] = 4; // direction up
 						}else if (outY < curY) {
 							_dataArrow[headX, headY] = 1; // direction left
 						}else if (outY > curY) {
-							_dataArrow[headX, headY] = 3; // direction right
+							_dataArrow[headX, headY] = 2; // direction right
 						}
 						break;
 					}
@@ -1162,8 +1162,8 @@ public class LevelDataAutoGen {
 				Debug.Log("AddTargetItemsBowling  random xy=[" + x + "," + y + "]");
 			}
 			// A bowling piece needs a free 2x2 block with no arrows, and it can't start on the
-			// last row or column. After 1000 probes the loop gives up and writes the piece at the
-			// current cell anyway.
+			// last row or column. After 1000 probes no such block is left, and no more pieces
+			// are placed.
 			while(this._data[x, y] != 0 || x == row - 1 || y == colum - 1
 				|| this._data[x + 1, y] != 0 || this._data[x, y + 1] != 0 || this._data[x + 1, y + 1] != 0
 				|| (_dataArrow != null && (_dataArrow[x, y] != 0 || _dataArrow[x + 1, y] != 0 || _dataArrow[x, y + 1] != 0 || _dataArrow[x + 1, y + 1] != 0)) ) {
@@ -1178,7 +1178,7 @@ public class LevelDataAutoGen {
 				}
 				number += 1;
 				if (number > 1000) {
-					break;
+					return;
 				}
 			}
 			this._data[x, y] = 765;   // left , top

@@ -261,6 +261,39 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
+    public void LevelGeneration_BowlingOnACrowdedBoardAndArrowLoopsStayOnTheBoard()
+    {
+        // Flowers and UFOs placed first can leave no free 2x2 block for a bowling piece.
+        for (int i = 0; i < 500; i++)
+        {
+            LevelDataAutoGen.GetInstance().GetStageDataAutoGen(301, 18, 38, 751, 765, false, false);
+            int[,] data = StageData.GetInstance()._data;
+            int row = data.GetLength(0) - 3;
+            Assert.Equal(new[] { 3, 50, 1000, 1000 }, Enumerable.Range(0, 4).Select(c => data[row, c]));
+        }
+        // A plain arrow cell (1 left, 2 right, 3 down, 4 up) points at another arrow cell, and no
+        // two at the same one, so a path that comes back to its start closes as a loop.
+        for (int i = 0; i < 300; i++)
+        {
+            LevelDataAutoGen.GetInstance().GetStageDataAutoGen(121, 18, 38, 751, 747, false, true);
+            int[,] arrow = StageData.GetInstance()._dataArrow;
+            bool[,] pointedAt = new bool[arrow.GetLength(0), 9];
+            for (int x = 0; x < arrow.GetLength(0); x++)
+            {
+                for (int y = 0; y < 9; y++)
+                {
+                    int d = arrow[x, y];
+                    if (d < 1 || d > 4) continue;
+                    int tx = x + (d == 3 ? 1 : 0) - (d == 4 ? 1 : 0), ty = y + (d == 2 ? 1 : 0) - (d == 1 ? 1 : 0);
+                    Assert.True(tx >= 0 && tx < arrow.GetLength(0) && ty >= 0 && ty < 9 && arrow[tx, ty] != 0);
+                    Assert.False(pointedAt[tx, ty]);
+                    pointedAt[tx, ty] = true;
+                }
+            }
+        }
+    }
+
+    [Fact]
     public void StageFailed_AndOutOfMovesNeverStack_AndTheFreeLivesNoteShowsOnce()
     {
         Start(stage: 57);
