@@ -1361,7 +1361,7 @@ public class MessageWindow : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clears only the listed stages. Flags set for other stages, such as 121, stay as they are.
+	/// Clears only the listed stages. Flags set for other stages stay as they are.
 	/// </summary>
 	public void ResetStageTrainFlag () {
 		
@@ -1380,6 +1380,8 @@ public class MessageWindow : MonoBehaviour {
 		PlayerPrefs.SetInt (STAGE_TRAINED_RECORD_PREFIX + "34", 0);
 		PlayerPrefs.SetInt (STAGE_TRAINED_RECORD_PREFIX + "42", 0);
 		PlayerPrefs.SetInt (STAGE_TRAINED_RECORD_PREFIX + "43", 0);
+		PlayerPrefs.SetInt (STAGE_TRAINED_RECORD_PREFIX + "68", 0);
+		PlayerPrefs.SetInt (STAGE_TRAINED_RECORD_PREFIX + "121", 0);
 		PlayerPrefs.SetInt (STAGE_TRAINED_RECORD_PREFIX + "202", 0);
 		PlayerPrefs.Save ();
 	}
@@ -2045,6 +2047,10 @@ public class MessageWindow : MonoBehaviour {
 		
 		if (_friendAppRequestWindow != null) {
 			
+			UITexture texfid = _friendAppRequestWindow.transform.Find ("FriendProfile-Texture").GetComponent (typeof(UITexture)) as UITexture;
+			if (texfid.material != FacebookPlayer.GetInstance()._playerMDefault) {
+				Destroy (texfid.material);
+			}
 			Destroy (_friendAppRequestWindow);
 			_friendAppRequestWindow = null;
 		}
@@ -2211,7 +2217,7 @@ public class MessageWindow : MonoBehaviour {
 		_lifePurchaseWindow.transform.parent = gameObject.transform;
 		_lifePurchaseWindow.transform.localScale = new Vector3(1,1,1);
 		
-		_lifePurchaseWindow.transform.localPosition = new Vector3(0, MESSAGE_WINDOW_Z_ORDER_PURCHASE_LIFE);
+		_lifePurchaseWindow.transform.localPosition = new Vector3(0, 1136, MESSAGE_WINDOW_Z_ORDER_PURCHASE_LIFE);
 		
 		_type = MESSAGE_WINDOW_PRUCHASE_CORNS;
 		
@@ -2307,18 +2313,18 @@ public class MessageWindow : MonoBehaviour {
 		_coinsPurchaseWindow.transform.parent = gameObject.transform;
 		_coinsPurchaseWindow.transform.localScale = new Vector3(1,1,1);
 		
-		_coinsPurchaseWindow.transform.localPosition = new Vector3(0, 1136, MESSAGE_WINDOW_Z_ORDER_PURCHASE_DIAMONDS);
+		_coinsPurchaseWindow.transform.localPosition = new Vector3(0, 1136, MESSAGE_WINDOW_Z_ORDER_PURCHASE_COINS);
 		
 		_type = MESSAGE_WINDOW_PRUCHASE_CORNS;
 		
 		MusicManager.GetInstance().PlaySE(46, 100, 4);
 
-		iTween.MoveTo (_coinsPurchaseWindow, iTween.Hash("position",new Vector3(0, -boundValue, MESSAGE_WINDOW_Z_ORDER_PURCHASE_DIAMONDS),"time", tweenTime, "islocal", true, "onComplete","OnPurchaseCoinsInComplete","onCompleteTarget",this.gameObject));
+		iTween.MoveTo (_coinsPurchaseWindow, iTween.Hash("position",new Vector3(0, -boundValue, MESSAGE_WINDOW_Z_ORDER_PURCHASE_COINS),"time", tweenTime, "islocal", true, "onComplete","OnPurchaseCoinsInComplete","onCompleteTarget",this.gameObject));
 	}
 	
 	private void OnPurchaseCoinsInComplete() {
 		
-		iTween.MoveTo (_coinsPurchaseWindow, iTween.Hash("position",new Vector3(0,0,MESSAGE_WINDOW_Z_ORDER_PURCHASE_DIAMONDS),"time",tweenTime,"islocal",true,"onComplete","OnPurchaseCoinsOutComplete2","onCompleteTarget",this.gameObject));
+		iTween.MoveTo (_coinsPurchaseWindow, iTween.Hash("position",new Vector3(0,0,MESSAGE_WINDOW_Z_ORDER_PURCHASE_COINS),"time",tweenTime,"islocal",true,"onComplete","OnPurchaseCoinsOutComplete2","onCompleteTarget",this.gameObject));
 		
 	}
 	

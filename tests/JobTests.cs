@@ -222,7 +222,7 @@ public class JobTests : SceneTest
 
         Click("CoinsButton");
         Frames(30);
-        Assert.Equal(new Vector3(0, 0, -70), Pos(Window("PurchaseCoinsWindow")));
+        Assert.Equal(new Vector3(0, 0, -66), Pos(Window("PurchaseCoinsWindow")));
 
         Click("CoinItemButton1");
         Assert.Equal(10, UserManager.GetInstance().Diamonds);

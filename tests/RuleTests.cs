@@ -182,7 +182,7 @@ public class RuleTests : SceneTest
 
         Send("ResetStageTrainFlag");
         Assert.False(MessageWindow.GetInstance().IsStageTrained(1));
-        Assert.True(MessageWindow.GetInstance().IsStageTrained(121));
+        Assert.False(MessageWindow.GetInstance().IsStageTrained(121));
     }
 
     [Fact]
