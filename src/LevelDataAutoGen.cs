@@ -1128,6 +1128,21 @@ public class LevelDataAutoGen {
 		}
 	}
 	
+	/// <summary>
+	/// The placement probes below walk to the next empty cell, so they stop placing once the
+	/// board has none left.
+	/// </summary>
+	private bool HasEmptyCell() {
+		for (int x = 0; x < row; x++) {
+			for (int y = 0; y < colum; y++) {
+				if (_data[x, y] == 0) {
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+	
 	private void AddTargetItemsWindmill(int stage) {
 		int num = Random.Range(MIN_WINDMILL_NUM, MAX_WINDMILL_NUM);
 		for (int i = 0; i < num; i++) {
@@ -1192,7 +1207,7 @@ public class LevelDataAutoGen {
 		// foam fix,
 		int tmp;
 		int num = Random.Range(MIN_FOAMFIX_NUM, MAX_FOAMFIX_NUM);
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < num && HasEmptyCell(); i++) {
 			tmp = Random.Range(0, row * colum);
 			int x = tmp / colum;
 			int y = tmp % colum;
@@ -1218,7 +1233,7 @@ public class LevelDataAutoGen {
 			// spot
 			int num = Random.Range(MIN_EGGYPOT_NUM, MAX_EGGYPOT_NUM);
 		
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < num && HasEmptyCell(); i++) {
 				tmp = Random.Range(0, row * colum);
 				int x = tmp / colum;
 				int y = tmp % colum;
@@ -1240,7 +1255,7 @@ public class LevelDataAutoGen {
 		if (!usePot || tmp == 1) {
 			// egg
 			int num = Random.Range(MIN_EGGY_NUM, MAX_EGGY_NUM);
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < num && HasEmptyCell(); i++) {
 				tmp = Random.Range(0, row * colum);
 				int x = tmp / colum;
 				int y = tmp % colum;
@@ -1261,7 +1276,7 @@ public class LevelDataAutoGen {
 		// UFO game
 		int tmp;
 		int num = Random.Range(MIN_UFO_NUM, MAX_UFO_NUM);
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < num && HasEmptyCell(); i++) {
 			// Starts in the top half, but the wrap bound is the full board, so an item can end up
 			// lower.
 			tmp = Random.Range(0, row * colum/2);  // half level only for newUFO game!!!
@@ -1284,7 +1299,7 @@ public class LevelDataAutoGen {
 		// pink flower
 		int tmp;
 		int num = Random.Range(MIN_FLOWER_NUM, MAX_FLOWER_NUM);
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < num && HasEmptyCell(); i++) {
 			tmp = Random.Range(0, row * colum);
 			int x = tmp / colum;
 			int y = tmp % colum;
@@ -1303,7 +1318,7 @@ public class LevelDataAutoGen {
 	private void AddTargetItemsHat(int stage) {
 		int tmp;
 		int num = Random.Range(MIN_HAT_NUM, MAX_HAT_NUM);
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < num && HasEmptyCell(); i++) {
 			tmp = Random.Range(0, row * colum);
 			int x = tmp / colum;
 			int y = tmp % colum;
@@ -1332,7 +1347,7 @@ public class LevelDataAutoGen {
 		if (tmp == 1 && stage >= STAGE_TO_USE_CANDY_POT) {
 			// candy kachong
 			int num = Random.Range(MIN_CANDYPOT_NUM, MAX_CANDYPOT_NUM);
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < num && HasEmptyCell(); i++) {
 				tmp = Random.Range(0, row * colum);
 				int x = tmp / colum;
 				int y = tmp % colum;
@@ -1356,7 +1371,7 @@ public class LevelDataAutoGen {
 		if (!usePot) {
 			// candy basket
 			int num = Random.Range(MIN_CANDYBOX_NUM, MAX_CANDYBOX_NUM);
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < num && HasEmptyCell(); i++) {
 				tmp = Random.Range(0, row * colum);
 				int x = tmp / colum;
 				int y = tmp % colum;
@@ -1378,7 +1393,7 @@ public class LevelDataAutoGen {
 		int tmp;
 		// for spear ice 2
 		int num = Random.Range(MIN_SPREADICE_NUM, MAX_SPREADICE_NUM);
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < num && HasEmptyCell(); i++) {
 			tmp = Random.Range(0, row * colum);
 			int x = tmp / colum;
 			int y = tmp % colum;
@@ -1398,7 +1413,7 @@ public class LevelDataAutoGen {
 	private void AddTargetItemsFoam(int stage) {
 		int tmp;
 		int num = Random.Range(MIN_FOAM_NUM, MAX_FOAM_NUM);
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < num && HasEmptyCell(); i++) {
 			tmp = Random.Range(0, row * colum);
 			int x = tmp / colum;
 			int y = tmp % colum;
@@ -1448,7 +1463,7 @@ public class LevelDataAutoGen {
 	private void AddTargetItemsPiggy(int stage) {
 		int tmp;
 		int num = Random.Range(MIN_PIGGY_NUM, MAX_PIGGY_NUM);
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < num && HasEmptyCell(); i++) {
 			
 			tmp = Random.Range(0, row * colum);
 			int x = tmp / colum;
@@ -1476,7 +1491,7 @@ public class LevelDataAutoGen {
 		if (tmp == 1 && stage >= STAGE_TO_USE_BALL_SPOT) {
 			// ball spot
 			int num = Random.Range(MIN_BALLSPOT_NUM, MAX_BALLSPOT_NUM);
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < num && HasEmptyCell(); i++) {
 				tmp = Random.Range(0, row * colum);
 				int x = tmp / colum;
 				int y = tmp % colum;
@@ -1506,7 +1521,7 @@ public class LevelDataAutoGen {
 		if ((!usePot && !useLog) || tmp == 1) {
 			// ball
 			int num = Random.Range(MIN_BALL_NUM, MAX_BALL_NUM);
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < num && HasEmptyCell(); i++) {
 				tmp = Random.Range(0, row * colum);
 				int x = tmp / colum;
 				int y = tmp % colum;
@@ -1532,7 +1547,7 @@ public class LevelDataAutoGen {
 		if (tmp == 1 && stage >= STAGE_TO_USE_WASHER) {
 			// use shower
 			int num = Random.Range(MIN_WASHER_NUM, MAX_WASHER_NUM);
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < num && HasEmptyCell(); i++) {
 				tmp = Random.Range(0, row * colum);
 				int x = tmp / colum;
 				int y = tmp % colum;
@@ -1554,7 +1569,7 @@ public class LevelDataAutoGen {
 		if (tmp == 1 && stage >= STAGE_TO_USE_SOAP) {
 			// use soap
 			int num = Random.Range(MIN_SOAP_NUM, MAX_SOAP_NUM);
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < num && HasEmptyCell(); i++) {
 				tmp = Random.Range(0, row * colum);
 				int x = tmp / colum;
 				int y = tmp % colum;
@@ -1605,7 +1620,7 @@ public class LevelDataAutoGen {
 	private void AddTargetItemsMushroom(int stage) {
 		int tmp;
 		int num = Random.Range(MIN_MUSHROOM_NUM, MAX_MUSHROOM_NUM);
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < num && HasEmptyCell(); i++) {
 			tmp = Random.Range(0, row*colum);
 			int x = tmp / this.colum;
 			int y = tmp % this.colum;

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -261,7 +263,7 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
-    public void LevelGeneration_BowlingOnACrowdedBoardAndArrowLoopsStayOnTheBoard()
+    public void LevelGeneration_CrowdedBoardsFinish_BowlingStaysOnTheBoard_ArrowLoopsClose()
     {
         // Flowers and UFOs placed first can leave no free 2x2 block for a bowling piece.
         for (int i = 0; i < 500; i++)
@@ -291,6 +293,15 @@ public class RuleTests : SceneTest
                 }
             }
         }
+        // Walls, flowers, UFOs and balls can fill every cell before the last goal is placed.
+        Task crowded = Task.Run(() =>
+        {
+            for (int i = 0; i < 1000; i++)
+            {
+                LevelDataAutoGen.GetInstance().GetStageDataAutoGen(121, 18, 38, 751, 745, false, false);
+            }
+        });
+        Assert.True(crowded.Wait(TimeSpan.FromSeconds(60)));
     }
 
     [Fact]
