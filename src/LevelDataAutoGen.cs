@@ -135,7 +135,7 @@ public class LevelDataAutoGen {
 		// Step2: generate target1
 		target1 = stageAndTarget[Random.Range(0, totalTargetCount), 1];
 		// Target1 is always forced to the bug goal, which overrides the random pick just above.
-		target1 = BUG_RATIO;
+		target1 = 18;
 		
 		// Step3: generate target2
 		int randomIndex = Random.Range(0, totalTargetCount);
@@ -324,28 +324,28 @@ public class LevelDataAutoGen {
 		}
 		
 		// Step2: set target
-		if (target1 != BUG_RATIO) {
+		if (target1 != 18) {
 			AddTargetItems(stage, target1);
 		}
-		if (target2 != BUG_RATIO) {
+		if (target2 != 18) {
 			AddTargetItems(stage, target2);
 		}
-		if (target3 != BUG_RATIO) {
+		if (target3 != 18) {
 			AddTargetItems(stage, target3);
 		}
-		if (target4 != BUG_RATIO) {
+		if (target4 != 18) {
 			AddTargetItems(stage, target4);
 		}
-		if (target1 == BUG_RATIO) {
+		if (target1 == 18) {
 			AddTargetItems(stage, target1);
 		}
-		if (target2 == BUG_RATIO) {
+		if (target2 == 18) {
 			AddTargetItems(stage, target2);
 		}
-		if (target3 == BUG_RATIO) {
+		if (target3 == 18) {
 			AddTargetItems(stage, target3);
 		}
-		if (target4 == BUG_RATIO) {
+		if (target4 == 18) {
 			AddTargetItems(stage, target4);
 		}
 
@@ -755,7 +755,7 @@ public class LevelDataAutoGen {
 					length++;
 					
 					// if the length is two long, it will cause dead loop
-					if (Random.Range(2, MAX_EGGY_NUM) <= length) {
+					if (Random.Range(2, 16) <= length) {
 						headX = curX;
 						headY = curY;
 						

@@ -92,7 +92,6 @@ public class MessageWindow : MonoBehaviour {
 	/// camera, so -85 warnings sit in front of -56 windows. Several kinds share a depth, such as
 	/// -56 and -73.
 	/// </summary>
-	const int MESSAGE_WINOW_Z_BASE = -40;
 	const int MESSAGE_WINDOW_Z_ORDER_BOOST_PURCHASE = -58;
 	const int MESSAGE_WINDOW_Z_ORDER = -60;
 	const int MESSAGE_WINDOW_Z_SETTING_WINDOW = -80;
@@ -755,7 +754,7 @@ public class MessageWindow : MonoBehaviour {
 		
 		_timedFlag = timed;
 		
-		targetY += TRAING_IMAGE_SPREAD_ICE;
+		targetY += 20;
 		
 		trainingTargetPos = targetY;
 		
@@ -798,7 +797,7 @@ public class MessageWindow : MonoBehaviour {
 		
 		_timedFlag = timed;
 		
-		targetY += TRAING_IMAGE_SPREAD_ICE;
+		targetY += 20;
 		
 		trainingTargetPos = targetY;
 		
@@ -992,7 +991,7 @@ public class MessageWindow : MonoBehaviour {
 			
 		Hide();
 
-		targetY += TRAING_IMAGE_SPREAD_ICE;
+		targetY += 20;
 
 		_timedFlag = timed;
 		
@@ -1169,9 +1168,7 @@ public class MessageWindow : MonoBehaviour {
 			return;
 		} 
 		
-		// The constants are compared as stage numbers here, so this branch matches stage 27 and
-		// the next one matches stage 34.
-		if (UserManager.GetInstance().Stage == TRAING_IMAGE_FOAM_FIX && magicStepIndex == 1) {
+		if (UserManager.GetInstance().Stage == 27 && magicStepIndex == 1) {
 			
 			magicStepIndex = 2;
 			
@@ -1182,7 +1179,7 @@ public class MessageWindow : MonoBehaviour {
 			return;
 		} 
 
-		if (UserManager.GetInstance().Stage == TRAING_IMAGE_WINDMILL && magicStepIndex == 1) {
+		if (UserManager.GetInstance().Stage == 34 && magicStepIndex == 1) {
 			
 			magicStepIndex = 2;
 			
@@ -1334,7 +1331,7 @@ public class MessageWindow : MonoBehaviour {
 		}
 		CloseDialog ();
 		
-		if (UserManager.GetInstance().Stage % 4 == 0 && UserManager.GetInstance().Stage > 9 && UserManager.GetInstance().Stage != MessageWindow.TRAING_IMAGE_BALL && !UserRewardManager.GetInstance().ReviewRewarded) {
+		if (UserManager.GetInstance().Stage % 4 == 0 && UserManager.GetInstance().Stage > 9 && UserManager.GetInstance().Stage != 16 && !UserRewardManager.GetInstance().ReviewRewarded) {
 			ShowReviewWindow ();
 		}
 
@@ -1394,9 +1391,7 @@ public class MessageWindow : MonoBehaviour {
 
 		if (UserManager.GetInstance().Stage == 1 && !IsStageTrained (1)) {
 			
-			// The x argument here is the -40 z-base constant and the y argument on stage 2 is the
-			// -60 z-order constant. Both are used purely as pixel offsets.
-			ShowTrainingBanner ("基本玩法是：点击两个或者两个以上同色方块就可以消除！",false,MESSAGE_WINOW_Z_BASE,-50);
+			ShowTrainingBanner ("基本玩法是：点击两个或者两个以上同色方块就可以消除！",false,-40,-50);
 			
 			GameEngine.GetInstance().CoverCubesExceptPos(new int[] {2,3,3,3,3,4,3,5});
 			GameHint.GetInstance().Show (new int[] {3,3,3,3}, false);
@@ -1410,7 +1405,7 @@ public class MessageWindow : MonoBehaviour {
 		
 		if (UserManager.GetInstance().Stage == 2 && !IsStageTrained (2)) {
 			
-			ShowTrainingBanner ("一次性消除 " + 5 + " 或更多的方块可以生成一个或横或竖的\"导弹\"！", false, 0, MESSAGE_WINDOW_Z_ORDER);
+			ShowTrainingBanner ("一次性消除 " + 5 + " 或更多的方块可以生成一个或横或竖的\"导弹\"！", false, 0, -60);
 			
 			magicStepIndex = 1;
 
@@ -1455,8 +1450,7 @@ public class MessageWindow : MonoBehaviour {
 		
 		if (UserManager.GetInstance().Stage == 5 && !IsStageTrained (5)) {
 			
-			// TRAING_IMAGE_MUSK is concatenated here, so the text reads 11.
-			ShowTrainingBanner ("一次性消除" + TRAING_IMAGE_MUSK + " 或更多的方块可以生成一个\"炸药桶\"！", false, 10, -90);
+			ShowTrainingBanner ("一次性消除" + 11 + " 或更多的方块可以生成一个\"炸药桶\"！", false, 10, -90);
 		
 			magicStepIndex = 1;
 			
@@ -1740,9 +1734,8 @@ public class MessageWindow : MonoBehaviour {
 
 		StageTargetGatherObj stageTargetBanner = _stageTargetBanner.GetComponent (typeof (StageTargetGatherObj)) as StageTargetGatherObj;
 		
-		// A StageMode of 13, the value of TRAING_IMAGE_SAND, selects the boss layout. This matches
-		// the case 13 text below.
-		if (StageManager.GetInstance().StageMode == MessageWindow.TRAING_IMAGE_SAND) {
+		// A StageMode of 13 selects the boss layout. This matches the case 13 text below.
+		if (StageManager.GetInstance().StageMode == 13) {
 			stageTargetBanner.ShowBoss();
 		} else {
 			stageTargetBanner.ShowGather();

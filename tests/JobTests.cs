@@ -152,7 +152,7 @@ public class JobTests : SceneTest
             Assert.Equal(LevelDataAutoGen.COLUM_NUM, data.GetLength(1));
             Assert.Equal(3, StageManager.GetInstance().StageMode);
             Assert.Equal(50, StageManager.GetInstance().StageMoves);
-            Assert.Equal(LevelDataAutoGen.BUG_RATIO, data[row + 2, 1]);
+            Assert.Equal(18, data[row + 2, 1]);
             int mud = StageData.GetInstance()._dataMud.Cast<int>().Count(v => v >= 18 && v <= 21);
             Assert.Equal(mud, data[row, 4]);
         }
