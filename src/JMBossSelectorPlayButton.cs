@@ -64,7 +64,7 @@ public class JMBossSelectorPlayButton : MonoBehaviour
         {
             MessageWindow.GetInstance().CloseBossSelectorWindow();
             StageManager.GetInstance().BossLifePercent = 1.0f;
-            UIManager.GetInstance().ShowView(2);
+            UIManager.GetInstance().ShowView(UIManager.VIEW_GAME);
             LifeManager.GetInstance().UseLife();
             return;
         }
@@ -86,6 +86,6 @@ public class JMBossSelectorPlayButton : MonoBehaviour
         {
             StageManager.GetInstance().BossLifePercent = 0.70f;
         }
-        UIManager.GetInstance().ShowView(2);
+        UIManager.GetInstance().ShowView(UIManager.VIEW_GAME);
     }
 }

@@ -681,16 +681,16 @@ public class LevelDataAutoGen {
 			switch(xyDirection) {
 			// Directions from the neighbour search are remapped for storage: up (2) is stored as
 			// 3, and right (3) is stored as 2.
-			case 4:
+			case DIRECTION_DOWN:
 				this._dataArrow[x, y] = 4;
 				break;
-			case 1:
+			case DIRECTION_LEFT:
 				this._dataArrow[x, y] = 1;
 				break;
-			case 2:
+			case DIRECTION_UP:
 				this._dataArrow[x, y] = 3;
 				break;
-			case 3:
+			case DIRECTION_RIGHT:
 				this._dataArrow[x, y] = 2;
 				break;
 			}
@@ -705,16 +705,16 @@ public class LevelDataAutoGen {
 				xyDirection = GetAdjsentForArrowExceptDirection(xyDirection, curX, curY, out outX, out outY);
 				if (xyDirection > 0) {
 					switch(xyDirection) {
-					case 4:
+					case DIRECTION_DOWN:
 						this._dataArrow[curX, curY] = 4;
 						break;
-					case 1:
+					case DIRECTION_LEFT:
 						this._dataArrow[curX, curY] = 1;
 						break;
-					case 2:
+					case DIRECTION_UP:
 						this._dataArrow[curX, curY] = 3;
 						break;
-					case 3:
+					case DIRECTION_RIGHT:
 						this._dataArrow[curX, curY] = 2;
 						break;
 					}

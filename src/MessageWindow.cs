@@ -101,7 +101,6 @@ public class MessageWindow : MonoBehaviour {
 	const int MESSAGE_WINDOW_Z_ORDER_PURCHASE_BOOSTER = -79;
 	const int MESSAGE_WINDOW_Z_ORDER_8 = -85;
 	const int MESSAGE_WINDOW_Z_ORDER_9 = -59;
-	const int MESSAGE_WINDOW_Z_ORDER_12 = -62;
 	const int MESSAGE_WINDOW_Z_ORDER_WARNING_WINDOW = -85;
 	const int MESSAGE_WINDOW_Z_ORDER_PURCHASE_LIFE = -70;
 	const int MESSAGE_WINDOW_Z_ORDER_PURCHASE_CORNS = -69;
@@ -1172,7 +1171,7 @@ public class MessageWindow : MonoBehaviour {
 			
 			magicStepIndex = 2;
 			
-			ShowImageTrainingBannerEx("很好！收集这些\"鸟\"和其他的目标任务来完成这个关卡！", true, 0, 0, 2);
+			ShowImageTrainingBannerEx("很好！收集这些\"鸟\"和其他的目标任务来完成这个关卡！", true, 0, 0, TRAING_IMAGE_EGG);
 			
 			GameEngine.GetInstance().UnCoverAllCubes();
 			
@@ -2482,37 +2481,37 @@ public class MessageWindow : MonoBehaviour {
 		// here are sized through localScale.
 		switch (bonusType) {
 
-			case 1:
+			case BONUS_TYPE_COINS:
 				bonusIcon.spriteName = "PopWindowCoins";
 				bonusIcon.transform.localScale = new Vector3 (130, 108, 1);
 			break;
 			
-			case 2:
+			case BONUS_TYPE_DIAMOND:
 				bonusIcon.spriteName = "PopWindowCash";
 				bonusIcon.transform.localScale = new Vector3 (133, 113, 1);
 			break;
 
-			case 3:
+			case BONUS_TYPE_PROP1:
 				bonusIcon.spriteName = "PropItem1";
 				bonusIcon.transform.localScale = new Vector3 (150, 150, 1);
 			break;
 			
-			case 4:
+			case BONUS_TYPE_PROP2:
 				bonusIcon.spriteName = "PropItem2";
 				bonusIcon.transform.localScale = new Vector3 (150, 150, 1);
 			break;
 
-			case 5:
+			case BONUS_TYPE_PROP3:
 				bonusIcon.spriteName = "PropItem3";
 				bonusIcon.transform.localScale = new Vector3 (150, 150, 1);
 			break;
 
-			case 6:
+			case BONUS_TYPE_PROP4:
 				bonusIcon.spriteName = "PropItem4";
 				bonusIcon.transform.localScale = new Vector3 (150, 150, 1);
 			break;
 			
-			case 7:
+			case BONUS_TYPE_LIFE:
 				bonusIcon.spriteName = "PopWindowLifeHeart";
 				bonusIcon.transform.localScale = new Vector3 (144, 154, 1);
 			break;
@@ -2558,7 +2557,7 @@ public class MessageWindow : MonoBehaviour {
 		_dailyBonusWindow.transform.parent = gameObject.transform;
 		_dailyBonusWindow.transform.localScale = new Vector3(1,1,1);
 		
-		_dailyBonusWindow.transform.localPosition = new Vector3(0, 1136, MESSAGE_WINDOW_Z_ORDER_12);
+		_dailyBonusWindow.transform.localPosition = new Vector3(0, 1136, MESSAGE_WINDOW_Z_DAILY_BONUS);
 		
 		// From the tenth item on, the list panel scrolls 275 units. The panel moves up by 275 and
 		// its clip centre moves down by 275, so the content shifts while the visible area stays in
@@ -2575,12 +2574,12 @@ public class MessageWindow : MonoBehaviour {
 		
 		MusicManager.GetInstance().PlaySE(46, 100, 4);
 
-		iTween.MoveTo (_dailyBonusWindow,iTween.Hash("position",new Vector3(0,-boundValue, MESSAGE_WINDOW_Z_ORDER_12),"time",tweenTime,"islocal",true,"onComplete","OnDailyBonusWindowInComplete1","onCompleteTarget",this.gameObject));
+		iTween.MoveTo (_dailyBonusWindow,iTween.Hash("position",new Vector3(0,-boundValue, MESSAGE_WINDOW_Z_DAILY_BONUS),"time",tweenTime,"islocal",true,"onComplete","OnDailyBonusWindowInComplete1","onCompleteTarget",this.gameObject));
 	}
 	
 	private void OnDailyBonusWindowInComplete1() {
 		
-		iTween.MoveTo (_dailyBonusWindow,iTween.Hash("position",new Vector3(0,0, MESSAGE_WINDOW_Z_ORDER_12),"time",tweenTime,"islocal",true,"onComplete","OnDailyBonusWindowInComplete2","onCompleteTarget",this.gameObject));
+		iTween.MoveTo (_dailyBonusWindow,iTween.Hash("position",new Vector3(0,0, MESSAGE_WINDOW_Z_DAILY_BONUS),"time",tweenTime,"islocal",true,"onComplete","OnDailyBonusWindowInComplete2","onCompleteTarget",this.gameObject));
 		
 	}
 	
