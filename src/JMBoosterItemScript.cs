@@ -37,15 +37,15 @@ public class JMBoosterItemScript : MonoBehaviour
     }
 
     /// <summary>
-    /// l means locked and takes priority over e (enabled). SetLocked must not run before Start has
-    /// cached the sprites.
+    /// isLocked takes priority over isEnabled. SetLocked must not run before Start has cached the
+    /// sprites.
     /// </summary>
-    public void SetLocked(bool l, bool e)
+    public void SetLocked(bool isLocked, bool isEnabled)
     {
 
-        Debug.Log("JMBoosterItemScript[" + bIndex + "]   SetLocked [" + l + "," + e + "]");
+        Debug.Log("JMBoosterItemScript[" + bIndex + "]   SetLocked [" + isLocked + "," + isEnabled + "]");
 
-        if (l)
+        if (isLocked)
         { // locked
             _sprite.spriteName = "BoosterLock";
             _numSprite.alpha = 0.0f;
@@ -63,7 +63,7 @@ public class JMBoosterItemScript : MonoBehaviour
         _duihaoSprite.alpha = 0.0f;
 
         // When enabled, the check mark shows and the price hides; otherwise the price shows.
-        if (e)
+        if (isEnabled)
         { // enabled mode
             _numSprite.spriteName = "BoosterItem" + "+";
             _numSprite.alpha = 0.0f;

@@ -59,9 +59,9 @@ public class JMBuyBoosterWindow : MonoBehaviour
     /// <summary>
     /// Only changes which booster the buy click applies to. Already filled labels are not redrawn.
     /// </summary>
-    public void SetBoosterIndex(int b)
+    public void SetBoosterIndex(int boosterIndex)
     {
-        bIndex = b;
+        bIndex = boosterIndex;
     }
 
     /// <summary>

@@ -97,7 +97,7 @@ public class MessageWindow : MonoBehaviour {
 	const int MESSAGE_WINDOW_Z_SETTING_WINDOW = -80;
 	const int MESSAGE_WINDOW_Z_CROSSPROMOTION_WINDOW = -80;
 	const int MESSAGE_WINDOW_Z_ORDER_1 = -56;
-	const int MESSAGE_WINDOW_Z_ORDER_7 = -57;
+	const int MESSAGE_WINDOW_Z_ORDER_STAGE_FAILED = -57;
 	const int MESSAGE_WINDOW_Z_ORDER_PURCHASE_BOOSTER = -79;
 	const int MESSAGE_WINDOW_Z_ORDER_8 = -85;
 	const int MESSAGE_WINDOW_Z_ORDER_9 = -59;
@@ -205,7 +205,7 @@ public class MessageWindow : MonoBehaviour {
 	int _backBoostIndex = 1;
 
 	bool _splashTimeBanner;
-	int _splashTimeTannerIndex;
+	int _splashTimeBannerIndex;
 	/// <summary>
 	/// Banner y after the +20 base offset and, when an ad shows, the +42 ad offset.
 	/// </summary>
@@ -330,8 +330,8 @@ public class MessageWindow : MonoBehaviour {
 
 		// The splash-time banner auto-closes after 61 frames.
 		if (_splashTimeBanner) {
-			_splashTimeTannerIndex ++;
-			if (_splashTimeTannerIndex > 60) {
+			_splashTimeBannerIndex ++;
+			if (_splashTimeBannerIndex > 60) {
 				_splashTimeBanner = false;
 				CloseSplashTimeBanner();
 			}
@@ -722,7 +722,7 @@ public class MessageWindow : MonoBehaviour {
 	private void OnSplashTimeBannerInComplete2() {
 		
 		_splashTimeBanner = true;
-		_splashTimeTannerIndex = 0;
+		_splashTimeBannerIndex = 0;
 		
 	}
 	
@@ -1344,15 +1344,15 @@ public class MessageWindow : MonoBehaviour {
 	/// <summary>
 	/// Unset keys read as 0, which counts as not trained.
 	/// </summary>
-	public bool IsStageTrained (int t) {
-		int flag = PlayerPrefs.GetInt (STAGE_TRAINED_RECORD_PREFIX + t.ToString(), 0);
+	public bool IsStageTrained (int stage) {
+		int flag = PlayerPrefs.GetInt (STAGE_TRAINED_RECORD_PREFIX + stage.ToString(), 0);
 		return flag == 1;
 	}
 	
-	public void SetStageTrained (int t) {
+	public void SetStageTrained (int stage) {
 		
 		// Saved immediately, so the flag survives a crash right after the tutorial starts.
-		PlayerPrefs.SetInt (STAGE_TRAINED_RECORD_PREFIX + t.ToString(), 1);
+		PlayerPrefs.SetInt (STAGE_TRAINED_RECORD_PREFIX + stage.ToString(), 1);
 		PlayerPrefs.Save ();
 	}
 
@@ -2152,18 +2152,18 @@ public class MessageWindow : MonoBehaviour {
 		_stageFailedWindow.transform.parent = gameObject.transform;
 		_stageFailedWindow.transform.localScale = new Vector3(1,1,1);
 		
-		_stageFailedWindow.transform.localPosition = new Vector3(0, 1136, MESSAGE_WINDOW_Z_ORDER_7);
+		_stageFailedWindow.transform.localPosition = new Vector3(0, 1136, MESSAGE_WINDOW_Z_ORDER_STAGE_FAILED);
 		
 		_type = MESSAGE_WINDOW_PRUCHASE_CORNS;
 		
 		MusicManager.GetInstance().PlaySE(46, 100, 4);
 		
-		iTween.MoveTo (_stageFailedWindow,iTween.Hash("position",new Vector3(0,-boundValue, MESSAGE_WINDOW_Z_ORDER_7), "time", tweenTime, "islocal", true,"onComplete","OnStageFailedInComplete","onCompleteTarget",this.gameObject));
+		iTween.MoveTo (_stageFailedWindow,iTween.Hash("position",new Vector3(0,-boundValue, MESSAGE_WINDOW_Z_ORDER_STAGE_FAILED), "time", tweenTime, "islocal", true,"onComplete","OnStageFailedInComplete","onCompleteTarget",this.gameObject));
 	}
 	
 	private void OnStageFailedInComplete() {
 		
-		iTween.MoveTo (_stageFailedWindow,iTween.Hash("position",new Vector3(0,0, MESSAGE_WINDOW_Z_ORDER_7),"time",tweenTime,"islocal",true,"onComplete","OnStageFailedOutComplete","onCompleteTarget",this.gameObject));
+		iTween.MoveTo (_stageFailedWindow,iTween.Hash("position",new Vector3(0,0, MESSAGE_WINDOW_Z_ORDER_STAGE_FAILED),"time",tweenTime,"islocal",true,"onComplete","OnStageFailedOutComplete","onCompleteTarget",this.gameObject));
 		
 	}
 	
