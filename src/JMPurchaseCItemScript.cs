@@ -14,10 +14,9 @@ public class JMPurchaseCItemScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        string tempItemIndexStr = this.transform.parent.parent.name;
         // The index is read from the grandparent's name after its first 12 characters. A shorter
         // or non-numeric name makes this throw.
-        itemIndex = int.Parse(tempItemIndexStr.Substring(12));
+        itemIndex = int.Parse(this.transform.parent.parent.name.Substring(12));
 
         // Expects the JMPurchaseCoinsWindow exactly three levels up.
         purchaseWindow = (this.transform.parent.parent.parent).GetComponent(typeof(JMPurchaseCoinsWindow)) as JMPurchaseCoinsWindow;

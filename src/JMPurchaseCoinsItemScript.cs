@@ -14,10 +14,9 @@ public class JMPurchaseCoinsItemScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        string tempItemIndexStr = this.transform.parent.name;
         // The index is read from the parent's name after its first 12 characters. A shorter or
         // non-numeric name makes this throw.
-        itemIndex = int.Parse(tempItemIndexStr.Substring(12));
+        itemIndex = int.Parse(this.transform.parent.name.Substring(12));
 
         // Expects the JMPurchaseDiamondWindow exactly two levels up.
         purchaseWindow = (this.transform.parent.parent).GetComponent(typeof(JMPurchaseDiamondWindow)) as JMPurchaseDiamondWindow;

@@ -410,14 +410,10 @@ public class LevelDataAutoGen {
 		CheckEmptyTiles();
 
 		// Step9: calculate target collect number
-		int num = CheckGatherNumber(_data[row + 2, 1]);
-		_data[row, 4] = num;
-		num = CheckGatherNumber(_data[row + 2, 2]);
-		_data[row, 5] = num;
-		num = CheckGatherNumber(_data[row + 2, 3]);
-		_data[row, 6] = num;
-		num = CheckGatherNumber(_data[row + 2, 4]);		
-		_data[row, 7] = num;
+		_data[row, 4] = CheckGatherNumber(_data[row + 2, 1]);
+		_data[row, 5] = CheckGatherNumber(_data[row + 2, 2]);
+		_data[row, 6] = CheckGatherNumber(_data[row + 2, 3]);
+		_data[row, 7] = CheckGatherNumber(_data[row + 2, 4]);
 		
 		// set values
 		StageData.GetInstance()._data = _data;

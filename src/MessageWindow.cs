@@ -1744,7 +1744,7 @@ public class MessageWindow : MonoBehaviour {
 		
 		// Only modes 3 and 13 set text. For mode 3, the move count is added when it is above 0,
 		// for example "You have 25 moves".
-		switch ((int)StageManager.GetInstance().StageMode) {
+		switch (StageManager.GetInstance().StageMode) {
 
 			case 3:
 				labelMsg.text = "Gather required blocks";
@@ -2801,7 +2801,7 @@ public class MessageWindow : MonoBehaviour {
 		
 		_boostTrainingWindow.transform.localPosition = new Vector3(0, 1136, MESSAGE_WINDOW_Z_ORDER_BOOST_TRAINING);
 		
-		GameObject cObject = _boostTrainingWindow.transform.Find ("cObjs").gameObject as GameObject;
+		GameObject cObject = _boostTrainingWindow.transform.Find ("cObjs").gameObject;
 		
 		UILabel labelMsg = cObject.transform.Find ("message").GetComponent (typeof (UILabel)) as UILabel;
 		
