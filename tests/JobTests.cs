@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of shared/JOBS.md, started as the player or the rest of the game starts it.
+/// One test for each thing the game does, started as the player or the rest of the game starts it.
 /// </summary>
 public class JobTests : SceneTest
 {
